@@ -85,6 +85,7 @@ namespace Rentavan
 
         // Component status
         static bool[] _connected = null;
+        static FabulaTech.SPR.FTSPRConnectionState[] sprstates = null;
 
         // TCP servers COM0, COM1, COM2
         static ComListener[] _comServers = null;
@@ -540,6 +541,7 @@ namespace Rentavan
         {
             _debug = profile.DebugEnable && (profile.DebugCOM0 || profile.DebugCOM1 || profile.DebugCOM2);
             _connected = new bool[3];
+            sprstates = new FabulaTech.SPR.FTSPRConnectionState[3];
 
             // start SPR watch dogs
             Stop = false;
@@ -558,7 +560,6 @@ namespace Rentavan
         public static void _checkState(ComPort.Com port, string realport)
         {
             uint comport = ComPort.ComStringToValue(realport);
-            var sprstates = new FabulaTech.SPR.FTSPRConnectionState[3];
 
             FabulaTech.SPR.FTSPRConnectionState state = ComPort.GetState(comport);
             int portIdx = (int)port;
@@ -582,6 +583,7 @@ namespace Rentavan
             // if state has changed
             if (state != sprstates[portIdx])
             {
+                sprstates[portIdx] = state;
                 switch (state)
                 {
                     case FabulaTech.SPR.FTSPRConnectionState.ftspr_broken:
