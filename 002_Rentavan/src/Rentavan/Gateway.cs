@@ -353,7 +353,8 @@ namespace Rentavan
                     }
                 }
 
-                ns.BeginRead(rso.ReadBuffer, 1, rso.ReadBuffer.Length - 1, new AsyncCallback(comReadCallback), rso);
+                if (length > 0)
+                    ns.BeginRead(rso.ReadBuffer, 1, rso.ReadBuffer.Length - 1, new AsyncCallback(comReadCallback), rso);
             }
             catch (ObjectDisposedException exc)
             {
