@@ -7,6 +7,14 @@ namespace Rentavan.Properties
     /// </summary>
     internal sealed class Settings : ApplicationSettingsBase
     {
+        // Mono writes each setting that this instance has not set as empty, so all are set first.
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+                this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [UserScopedSetting, DefaultSettingValue("True")]
         public bool KeyerEnable { get { return (bool)this["KeyerEnable"]; } set { this["KeyerEnable"] = value; } }
 
