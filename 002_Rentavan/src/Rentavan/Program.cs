@@ -9,7 +9,7 @@ namespace Rentavan
         static void Main()
         {
             Application.EnableVisualStyles();
-            Application.Run(new Form());
+            Application.Run(new MainForm());
         }
     }
 }
