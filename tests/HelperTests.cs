@@ -18,7 +18,7 @@ namespace Tests
         }
 
         // Closes the message boxes that the call opens and returns their texts.
-        internal static string[] Answering(Action call)
+        static string[] Answering(Action call)
         {
             var texts = new System.Collections.Generic.List<string>();
             var timer = new Timer { Interval = 100 };
@@ -63,8 +63,32 @@ namespace Tests
             Assert.Single(shown);
             Assert.StartsWith("Creating ZIP", shown[0]);
             Assert.False(File.Exists(zip));
-            string log = File.ReadAllLines(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "RentavanLogs", "Rentavan.log")).Last();
-            Assert.Contains(" ERROR Creating ZIP ", log);
+            Assert.Contains(" ERROR Creating ZIP ", LastLogLine());
+        }
+
+        static string LastLogLine()
+        {
+            return File.ReadAllLines(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "RentavanLogs", "Rentavan.log")).Last();
+        }
+
+        [Fact]
+        public void ComPoolRedirectsTheUsedSlotsAndLogsARefusedPort()
+        {
+            string table = Path.Combine(NewFolder(), "ftspr.state");
+            File.WriteAllText(table, "physical 1\n");
+            Environment.SetEnvironmentVariable("FTSPR_STATE", table);
+            var profile = new Profile
+            {
+                ComMode0 = ComPort.ComMode.SPR_COM_MODE_SOFTWARE, ComPort0 = "COM7",
+                ComMode1 = ComPort.ComMode.SPR_COM_MODE_SOFTWARE, ComPort1 = "COM1",
+                ComMode2 = ComPort.ComMode.SPR_COM_MODE_NONE, ComPort2 = "COM9",
+            };
+
+            foreach (ComPort.Com com in Enum.GetValues(typeof(ComPort.Com)))
+                ComPool.Update(profile, com);
+
+            Assert.Equal(new[] { "physical 1", "virtual 7 enabled 127.0.0.1 11182 disconnected" }, File.ReadAllLines(table));
+            Assert.Contains(" ERROR SPR COM1 (COM1): ", LastLogLine());
         }
 
         [Fact]
