@@ -226,6 +226,11 @@ namespace Rentavan
             {
                 MbLogger.Send("[SYTEDEX] comReadCallback: " + exc.Message);
             }
+            catch (SocketException exc) when (Stop)
+            {
+                // Under Mono, closing the listener on stop may end the pending receive this way.
+                MbLogger.Send("[SYTEDEX] comReadCallback: " + exc.Message);
+            }
             catch (InvalidOperationException exc)
             {
                 MbLogger.Send("[SYTEDEX] ### ERROR ### comReadCallback: " + exc.Message, true);
