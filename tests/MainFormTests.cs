@@ -34,7 +34,7 @@ namespace Tests
 
         public void Dispose()
         {
-            if (Get<CheckBox>("checkBoxConnect").Checked)
+            if (!_form.IsDisposed && Get<CheckBox>("checkBoxConnect").Checked)
                 Disconnect();
             _form.Dispose();
         }
@@ -167,6 +167,24 @@ namespace Tests
 
             Disconnect();
             Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", 11182));
+        }
+
+        [Fact]
+        public void ClosingWhileConnectedStopsTheGateway()
+        {
+            Get<CheckBox>("checkBoxConnect").Checked = true;
+            Connect().Dispose();
+
+            _form.Close();
+
+            WaitFor(() => Io1274.AudioControl == 0 && Throws<SocketException>(() => new TcpClient("127.0.0.1", 11182)));
+            Thread.Sleep(300);
+        }
+
+        static bool Throws<T>(Action action) where T : Exception
+        {
+            try { action(); return false; }
+            catch (T) { return true; }
         }
 
         [Fact]
