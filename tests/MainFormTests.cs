@@ -22,7 +22,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("FTSPR_STATE", _sprTable);
             var settings = new Rentavan.Properties.Settings
             {
-                KeyerEnable = true, KeyerWPM = 27, KeyerIambic = 1, KeyerSideToneHz = 700,
+                KeyerEnable = true, KeyerWPM = 27, KeyerIambic = 1, KeyerWeight = 50, KeyerSideToneHz = 700,
                 SipContact = "127.0.0.1", RtpCommandPort = 11180,
                 ComMode0 = ComPort.ComMode.SPR_COM_MODE_SOFTWARE, ComPort0 = "COM3",
                 ComMode1 = ComPort.ComMode.SPR_COM_MODE_NONE, ComMode2 = ComPort.ComMode.SPR_COM_MODE_NONE,
