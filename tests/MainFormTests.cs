@@ -61,12 +61,7 @@ namespace Tests
         static TcpClient Connect()
         {
             TcpClient client = null;
-            WaitFor(() =>
-            {
-                try { client = new TcpClient("127.0.0.1", 11182); }
-                catch (SocketException) { }
-                return client != null;
-            });
+            WaitFor(() => !Throws<SocketException>(() => client = new TcpClient("127.0.0.1", 11182)));
             return client;
         }
 
