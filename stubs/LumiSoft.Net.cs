@@ -1,5 +1,5 @@
 // Stand-in for LumiSoft.Net's DNS client: no registry here serves LumiSoft.Net, so it hands on to
-// System.Net.Dns. A name that doesn't resolve gives no addresses; a lookup that fails otherwise throws.
+// System.Net.Dns. Where that lookup fails (its SocketException), Resolve gives no addresses.
 using System.Net;
 using System.Net.Sockets;
 
