@@ -66,7 +66,7 @@ namespace Tests
             Assert.Contains(" ERROR Creating ZIP ", LastLogLine());
         }
 
-        static string LastLogLine()
+        internal static string LastLogLine()
         {
             return File.ReadAllLines(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "RentavanLogs", "Rentavan.log")).Last();
         }

@@ -154,9 +154,15 @@ namespace Tests
             Get<CheckBox>("checkBoxConnect").Checked = true;
 
             using (TcpClient client = Connect())
+            {
                 Assert.Equal("hello", Echo(client, "hello"));
+                Assert.Equal("!", Echo(client, "!"));
+            }
             WaitFor(() => Status.StartsWith("COM0: traffic"));
 
+            // radio data from the unit for the client that has gone
+            Gateway.SendCwMessage(new byte[] { 0, 1 });
+            Gateway.SendCwMessage(new byte[] { 0, 2 });
             Gateway.SendCwMessage(new byte[] { 8, 1, 0xAB });
             WaitFor(() => Status.EndsWith("CW: 08 01 AB"));
 
@@ -183,15 +189,28 @@ namespace Tests
         }
 
         [Fact]
-        public void WatchdogReportsABrokenPortOnceAndListensAgain()
+        public void GatewayOutlivesAUnitThatRefusesItsMessages()
+        {
+            new Rentavan.Properties.Settings { SipContact = "127.0.0.2" }.Save();
+            Get<CheckBox>("checkBoxConnect").Checked = true;
+
+            using (TcpClient client = Connect())
+                client.GetStream().Write(new byte[] { 1, 2 }, 0, 2);
+            WaitFor(() => HelperTests.LastLogLine().EndsWith("comReadCallback: Connection refused"));
+        }
+
+        [Theory]
+        [InlineData("broken", "COM0: error")]
+        [InlineData("disconnected", "COM0: closed")]
+        public void WatchdogReportsALostPortOnceAndListensAgain(string state, string status)
         {
             Get<CheckBox>("checkBoxConnect").Checked = true;
             Connect().Dispose();
             File.WriteAllText(_sprTable, File.ReadAllText(_sprTable).Replace("11182 disconnected", "11182 connected"));
             Thread.Sleep(300);
 
-            File.WriteAllText(_sprTable, File.ReadAllText(_sprTable).Replace("11182 connected", "11182 broken"));
-            WaitFor(() => Status.StartsWith("COM0: error"));
+            File.WriteAllText(_sprTable, File.ReadAllText(_sprTable).Replace("11182 connected", "11182 " + state));
+            WaitFor(() => Status.StartsWith(status));
 
             using (TcpClient client = Connect())
                 Assert.Equal("again", Echo(client, "again"));

@@ -231,9 +231,12 @@ namespace Rentavan
                 // Under Mono, closing the listener on stop may end the pending receive this way.
                 MbLogger.Send("[SYTEDEX] comReadCallback: " + exc.Message);
             }
-            catch (InvalidOperationException exc)
+            catch (Exception exc) when (exc is InvalidOperationException || exc is System.IO.IOException || exc is SocketException)
             {
                 MbLogger.Send("[SYTEDEX] ### ERROR ### comReadCallback: " + exc.Message, true);
+
+                // chain on receive
+                u.BeginReceive(new AsyncCallback(sytedexCallback), ar.AsyncState);
             }
         }
 
@@ -310,7 +313,7 @@ namespace Rentavan
             {
                 length = ns.EndRead(ar);
 
-                if (_sytedexListener != null && length > 1)
+                if (_sytedexListener != null && length > 0)
                 {
                     lock (_sytedexListener)
                     {
@@ -411,15 +414,22 @@ namespace Rentavan
                     InfoBox.MessageType.Error,
                     $"{e.Message}: Dns.GetHostEntry({_profile.SipContact}) failed. Trying alterative method...");
 
-                var hostEntry = Dns.GetHostEntry(_profile.SipContact);
-
-                for (var j = 0; j < hostEntry.AddressList.Length; j++)
+                try
                 {
-                    if (!hostEntry.AddressList[j].Equals(null))
+                    var hostEntry = Dns.GetHostEntry(_profile.SipContact);
+
+                    for (var j = 0; j < hostEntry.AddressList.Length; j++)
                     {
-                        ipAddresses.SetValue(new IPAddress(hostEntry.AddressList[j].GetAddressBytes()), 0);
-                        break;
+                        if (!hostEntry.AddressList[j].Equals(null))
+                        {
+                            ipAddresses.SetValue(new IPAddress(hostEntry.AddressList[j].GetAddressBytes()), 0);
+                            break;
+                        }
                     }
+                }
+                catch (SocketException)
+                {
+                    ipAddresses = new IPAddress[0];
                 }
             }
 
@@ -530,6 +540,11 @@ namespace Rentavan
                 _comServers[i] = null;
             }
 
+            foreach (TcpClient comClient in new[] { _comClient1, _comClient2, _comClient3 })
+                if (comClient != null)
+                    comClient.Close();
+
+            _comClient1 = _comClient2 = _comClient3 = null;
             _comServers = null;
 
             // notify clients
@@ -660,7 +675,7 @@ namespace Rentavan
                         if (_debug)
                             MbLogger.Send("[SYTEDEX] COM" + portIdx + " DICONNECTED");
 
-                        if (_connected[portIdx] == false)
+                        if (_connected[portIdx] == true)
                         {
                             if (_debug)
                                 MbLogger.Send("[SYTEDEX] COM" + portIdx + " RECONNECTING");
