@@ -18,7 +18,7 @@ namespace Tests
         }
 
         // Closes the message boxes that the call opens and returns their texts.
-        static string[] Answering(Action call)
+        internal static string[] Answering(Action call)
         {
             var texts = new System.Collections.Generic.List<string>();
             var timer = new Timer { Interval = 100 };

@@ -100,6 +100,19 @@ namespace Tests
         }
 
         [Fact]
+        public void AStoredValueOutOfRangeIsShownAndLaterChangesAreKept()
+        {
+            new Rentavan.Properties.Settings { KeyerWPM = 99 }.Save();
+            MainForm form = null;
+
+            Assert.Single(HelperTests.Answering(() => form = new MainForm()));
+            using (form)
+                ((NumericUpDown)form.Controls.Find("numericUpDownSideToneHz", true)[0]).Value = 900;
+
+            Assert.Equal(900, new Rentavan.Properties.Settings().KeyerSideToneHz);
+        }
+
+        [Fact]
         public void UntickingEnableGreysTheSettingsAndIsPassedOn()
         {
             int changes = 0;

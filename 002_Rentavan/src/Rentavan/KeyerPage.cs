@@ -204,6 +204,7 @@ namespace Rentavan
                 }
                 catch (System.Exception ex)
                 {
+                    SkipSave = false;
                     String message = "Failed loading keyer settings: " + ex.Message;
                     MbLogger.Send(message, false);
                     System.Windows.Forms.MessageBox.Show(message, "Error!", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -258,8 +259,7 @@ namespace Rentavan
 
         public override void OnDisconnected()
         {
-            // This re-enables every control whatever the enable box shows.
-            setControlsEnable(true);
+            setControlsEnable(_checkBoxEnable.Checked);
             Helpers.SetEnable(_checkBoxEnable, true);
             Io1274.audioControl(0);
         }
