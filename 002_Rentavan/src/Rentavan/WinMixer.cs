@@ -52,7 +52,7 @@ namespace Rentavan {
         public const int MIXER_OBJECTF_HMIDIIN = -1073741824;
         public const int MIXER_OBJECTF_AUX = 1342177280;
         /// <summary>
-        /// FIRST and LAST bound each group inclusively; DST runs 0 to 8, SRC 0 to 10.
+        /// FIRST and LAST bound each group inclusively; DST runs 0 to 8, SRC 4096 to 4106.
         /// </summary>
         public const int MIXERLINE_COMPONENTTYPE_DST_FIRST = 0;
         public const int MIXERLINE_COMPONENTTYPE_DST_UNDEFINED = 0;
@@ -65,19 +65,19 @@ namespace Rentavan {
         public const int MIXERLINE_COMPONENTTYPE_DST_WAVEIN = 7;
         public const int MIXERLINE_COMPONENTTYPE_DST_VOICEIN = 8;
         public const int MIXERLINE_COMPONENTTYPE_DST_LAST = 8;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_FIRST = 0;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_UNDEFINED = 0;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_DIGITAL = 1;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_LINE = 2;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_MICROPHONE = 3;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_SYNTHESIZER = 4;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_COMPACTDISC = 5;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_TELEPHONE = 6;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_PCSPEAKER = 7;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_WAVEOUT = 8;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_AUXILIARY = 9;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_ANALOG = 10;
-        public const int MIXERLINE_COMPONENTTYPE_SRC_LAST = 10;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_FIRST = 4096;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_UNDEFINED = 4096;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_DIGITAL = 4097;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_LINE = 4098;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_MICROPHONE = 4099;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_SYNTHESIZER = 4100;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_COMPACTDISC = 4101;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_TELEPHONE = 4102;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_PCSPEAKER = 4103;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_WAVEOUT = 4104;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_AUXILIARY = 4105;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_ANALOG = 4106;
+        public const int MIXERLINE_COMPONENTTYPE_SRC_LAST = 4106;
         /// <summary>
         /// These lengths are the SizeConst of the ByValTStr name fields and so fix the struct
         /// layouts; changing one shifts every later field. With ANSI marshalling one character is
@@ -221,7 +221,7 @@ namespace Rentavan {
         /// fdwId carries a MIXER_OBJECTF flag saying what hmxobj is; the mixer ID comes back in
         /// mixer.
         /// </summary>
-        [DllImport("winmm.dll", CharSet = CharSet.Ansi)]
+        [DllImport("winmm.dll", EntryPoint = "mixerGetID", CharSet = CharSet.Ansi)]
         public static extern int mixerGetIDW(int hmxobj, ref uint mixer, int fdwId);
 
         /// <summary>
