@@ -32,9 +32,10 @@ namespace Rentavan
             
             while (idx < encoded.Length)
             {
-                encoded[idx++] = Convert.ToByte(buffer[offset] >> 8);
-                encoded[idx++] = Convert.ToByte(buffer[offset] & 0xFF);
-                offset++;
+                int sample = buffer[offset] | (buffer[offset + 1] << 8);
+                encoded[idx++] = Convert.ToByte(sample >> 8);
+                encoded[idx++] = Convert.ToByte(sample & 0xFF);
+                offset += 2;
             }
 
             return encoded;
