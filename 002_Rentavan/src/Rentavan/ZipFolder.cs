@@ -12,8 +12,8 @@ namespace Rentavan {
             using (var zip = new ZipFile()) {
                 try {
                     zip.AlternateEncodingUsage = ZipOption.AsNecessary;
-                    zip.AddDirectory(folder);
                     zip.CompressionLevel = Ionic.Zlib.CompressionLevel.BestCompression;
+                    zip.AddDirectory(folder);
                     zip.Comment = "This zip was created at " + System.DateTime.Now.ToString("G") + "\nby " + Environment.UserName
                         + " using VelriNex " + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
                     zip.Save(zipfile);
