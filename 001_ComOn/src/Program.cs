@@ -13,7 +13,6 @@ namespace ComOn
         {
             // Missing port n is redirected to TCP port COMBASE + n, so slots 0, 1 and 2 use 11182,
             // 11183 and 11184.
-            UInt16 portBase = COMBASE;
             UInt32 maxEmulated = 3;		// De facto max number of rentavans with Pipe communication in case of using COM2Com
 
             Logger.Init();
@@ -96,7 +95,7 @@ namespace ComOn
                     }
 
                     // A failure here is logged and the loop goes on to the next slot.
-                    CreatePort(lowestPhysPort, (UInt16)(portBase + iPort));
+                    CreatePort(lowestPhysPort, (UInt16)(COMBASE + iPort));
                 }
                 catch (FTSPRException e)
                 {

@@ -249,7 +249,6 @@ namespace Rentavan
 
                 if (comListener != null && comListener.TCP != null && comListener.TCP.LocalEndpoint != null)
                 {
-                    int port = ((IPEndPoint)(comListener.TCP.LocalEndpoint)).Port;
                     NetworkStream ns = null;
 
                     switch (comListener.COM)

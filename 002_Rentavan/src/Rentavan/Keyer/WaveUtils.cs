@@ -22,8 +22,6 @@ namespace Rentavan.Keyer
         {
             for (int n = 0; n < sampleCount; n++)
             {
-                double FA = Amplitude * Math.Sin(phaseAngle);
-
                 buffer[offset + n] = (short)(Amplitude * Math.Sin(phaseAngle));
 
 
