@@ -53,10 +53,10 @@ namespace Rentavan
 
         private class ReadStateObject
         {
-            public ReadStateObject(ComPort.Com com, NetworkStream _stream, int bufferSize)
+            public ReadStateObject(ComPort.Com com, NetworkStream stream, int bufferSize)
             {
                 COM = com;
-                Stream = _stream;
+                Stream = stream;
                 ReadBuffer = new byte[bufferSize];
             }
 
@@ -440,7 +440,7 @@ namespace Rentavan
 
             // IP address of SYTEDEX
             // UDP IP and port of SYTEDEX
-            IPEndPoint udpClient = new IPEndPoint(ipAddresses[0], _profile.RtpCommandPort);
+            IPEndPoint sytedexEndPoint = new IPEndPoint(ipAddresses[0], _profile.RtpCommandPort);
 
             // the 3 TCP 127.0.0.1 ports for COM0, COM1, COM2 are opened, only 
             // if we use that COMn in the software mode
@@ -483,7 +483,7 @@ namespace Rentavan
 
             // listening socket from SYTEDEX
             _sytedexListener = new UdpClient(_profile.RtpCommandPort);
-            _sytedexListener.Connect(udpClient);
+            _sytedexListener.Connect(sytedexEndPoint);
 
             UdpState us = new UdpState();
             us.e = new IPEndPoint(IPAddress.Any, _profile.RtpCommandPort);

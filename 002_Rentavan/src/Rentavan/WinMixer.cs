@@ -332,7 +332,7 @@ namespace Rentavan {
             public int dwUser; // Driver specific information
             public int dwComponentType; // Component type line connects to
             public int cChannels; // # of channels line supports
-            public int cConnections; // # if source line connections _device destinations
+            public int cConnections; // # if source line connections device destinations
             public int cControls; // # if controls at this line
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MIXER_SHORT_NAME_CHARS)]
             public string szShortName;
@@ -343,10 +343,10 @@ namespace Rentavan {
             [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
             public struct tTarget {
                 public int dwType; // MIXERLINE_TARGETTYPE_xxxx
-                public int dwDeviceID; // Output _device ID
+                public int dwDeviceID; // Output device ID
                 public short wMid; // Target manufacturer ID
                 public short wPid; // Target product ID
-                public UInt32 vDriverVersion; // Target _device driver version
+                public UInt32 vDriverVersion; // Target device driver version
                 [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAXPNAMELEN)]
                 public string szPname; // Target product name
             }
